@@ -300,7 +300,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if ((f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false))
+					if ((f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0) || f.IsDefined(typeof(SerializeField), false))
 					{
 						f.SetValue(target, CopyValue(f.GetValue(source), map));
 					}
@@ -323,7 +323,7 @@ namespace UnityEngine
 				return copy;
 			}
 			Type type = value.GetType();
-			if (type.IsClass && type.IsSerializable)
+			if (type.IsClass && (type.Attributes & TypeAttributes.Serializable) != 0)
 			{
 				object copy = Activator.CreateInstance(type, true);
 				CopyFields(value, copy, map);

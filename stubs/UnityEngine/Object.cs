@@ -83,6 +83,11 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return GetComponent(typeof(T)) as T; }
 
+		public Component[] GetComponents(Type type)
+		{
+			return components.FindAll(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
+		}
+
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);

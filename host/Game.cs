@@ -95,8 +95,8 @@ public static class Game
 		Settle();
 	}
 
-	// Runs the frames that the command needs: at least a second, then until the game has stopped being on its
-	// way somewhere for a quarter of a second.
+	// Runs the frames that the command needs: at least a second, then until the game has not been on its way
+	// somewhere for a quarter of a second.
 	static void Settle()
 	{
 		int quiet = 0;
@@ -107,8 +107,11 @@ public static class Game
 		}
 	}
 
+	// On its way: a screen moving in, or the board clearing; not while the wave cover is on screen to be read.
 	static bool Busy()
 	{
+		GameObject cover = GameObject.Find("WaveCover(Clone)");
+		if (cover != null && OnScreen(cover)) return false;
 		string status = GameInfo.gameStatus.ToString();
 		return status.StartsWith("go") || status == "prosessing" || status == "gameBgmStart" || status == "finish"
 			|| GameInfo.movingCamera || (status == "play" && GameInfo.pauseTime && !GameInfo.waveClear);

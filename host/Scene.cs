@@ -49,6 +49,36 @@ public static class Scene
 		engine.gameOver = Prefab(GameOver(fallingLeaf));
 		engine.waveCover = Prefab(WaveCover());
 
+		GameObject msgViewer = Prefab(MsgViewer());
+		engine.gameModes = new GameObject[] {
+			Prefab(GameMode("GameLineUp", typeof(GameLineUp), msgViewer)),
+			Prefab(GameMode("GameSwitchUp", typeof(GameSwitchUp), msgViewer)),
+			Prefab(GameMode("GameDrawnUp", typeof(GameDrawnUp), msgViewer)) };
+		(engine.gameModes[1].GetComponent(typeof(GameSwitchUp)) as GameSwitchUp).selectMark = Prefab(Obj("SelectMark", null, 0f, 0f, typeof(GameSwitchUp_Mark)));
+		GameObject drawnMark = Obj("DrawnMark", null, 0f, 0f, typeof(GameDrawnUp_Mark));
+		(drawnMark.GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark).lightningBolt = Obj("LightningBolt", drawnMark.transform, 0f, 0f).AddComponent<LightningBolt>();
+		(engine.gameModes[2].GetComponent(typeof(GameDrawnUp)) as GameDrawnUp).selectMark = Prefab(drawnMark);
+
+		GameObject eggPupils = Prefab(Obj("EggPupils", null, 0f, 0f));
+		GameObject eggAccessory = Prefab(Obj("EggAccessory", null, 0f, 0f, typeof(PackedSprite)));
+		GameObject zombieTimer = Prefab(Obj("ZombieTimer", null, 0f, 0f, typeof(SpriteText)));
+		engine.eggs = new GameObject[6];
+		engine.eggs_58 = new GameObject[6];
+		engine.eggShatters = new GameObject[6];
+		for (int i = 0; i < 6; i++)
+		{
+			engine.eggs[i] = Prefab(Egg("Egg" + (i + 1), i + 1, eggPupils, eggAccessory, zombieTimer));
+			engine.eggs_58[i] = Prefab(Egg("Egg58_" + (i + 1), i + 1, eggPupils, eggAccessory, zombieTimer));
+			engine.eggShatters[i] = Prefab(Obj("EggShatter" + (i + 1), null, 0f, 0f));
+		}
+		engine.nest = Prefab(Obj("Nest", null, 0f, 0f));
+		engine.eggChicken = Prefab(Obj("EggChicken", null, 0f, 0f, typeof(ChicksController), typeof(PackedSprite)));
+		engine.goldenEggIcon = Prefab(Obj("GoldenEggIcon", null, 0f, 0f, typeof(GoldenEggController), typeof(AudioSource)));
+		engine.smokeEffect = new GameObject[3];
+		for (int i = 0; i < 3; i++) engine.smokeEffect[i] = Prefab(Obj("SmokeEffect" + i, null, 0f, 0f, typeof(SmokeEffect), typeof(AudioSource)));
+		engine.itemEffect = new GameObject[] {
+			Prefab(Obj("ItemEffect1", null, 0f, 0f, typeof(Item_1_Effect))), Prefab(Obj("ItemEffect2", null, 0f, 0f)), Prefab(Obj("ItemEffect3", null, 0f, 0f)) };
+
 		MainMenu(wantToExit, featherEffect);
 	}
 
@@ -218,6 +248,54 @@ public static class Scene
 		WaveCover cover = root.AddComponent<WaveCover>();
 		cover.panel = Obj("Panel", root.transform, 0f, 13f);
 		cover.text = Text(cover.panel, string.Empty);
+		return root;
+	}
+
+	// A game mode at the game's place (x 0): GameCommon with the mode's script, its buttons and texts, the timer.
+	static GameObject GameMode(string name, Type mode, GameObject msgViewer)
+	{
+		GameObject root = Obj(name, null, 0f, 0f);
+		GameCommon common = root.AddComponent<GameCommon>();
+		root.AddComponent(mode);
+		common.buttons = new GameInfo.button_info[] {
+			Button(root, "BtnPause", -6.5f, 10.5f, 1.2f, 1f), Button(root, "BtnItem_1", 6.5f, 10.5f, 1.2f, 1f),
+			Button(root, "BtnItem_2", 4f, 10.5f, 1.2f, 1f), Button(root, "BtnItem_3", 1.5f, 10.5f, 1.2f, 1f),
+			Button(root, "BtnItem_4", -1f, 10.5f, 1.2f, 1f) };
+		common.btnPause = common.buttons[0].obj.AddComponent<PackedSprite>();
+		common.btnItem_1 = common.buttons[1].obj.AddComponent<PackedSprite>();
+		common.btnItem_2 = common.buttons[2].obj.AddComponent<PackedSprite>();
+		common.btnItem_3 = common.buttons[3].obj.AddComponent<PackedSprite>();
+		common.btnItem_4 = common.buttons[4].obj.AddComponent<PackedSprite>();
+		Text(root, "ScoreLabel", 5f, 8.5f, "score");
+		common.score = Text(root, "Score", 2f, 8.5f, string.Empty);
+		Text(root, "WaveLabel", -2f, 8.5f, "wave");
+		common.wave = Text(root, "Wave", -4f, 8.5f, string.Empty);
+		Text(root, "ItemLabel", -5f, 10.5f, "golden eggs");
+		common.itemCount = Text(root, "ItemCount", -7.5f, 10.5f, string.Empty);
+		common.msgViewer = msgViewer;
+		GameObject timerObj = Obj("Timer", root.transform, 0f, -11f, typeof(AudioSource));
+		Timer timer = timerObj.AddComponent<Timer>();
+		timer.timerBar = Obj("TimerBar", timerObj.transform, 0f, -11f).AddComponent<UISlider>();
+		timer.warningBar = Obj("WarningBar", timerObj.transform, 0f, -11f);
+		return root;
+	}
+
+	// MsgViewer2 comes in from x = its own y.
+	static GameObject MsgViewer()
+	{
+		GameObject root = Obj("MsgViewer", null, 25f, 25f, typeof(AudioSource));
+		root.AddComponent<MsgViewer2>().text = Text(root, string.Empty);
+		return root;
+	}
+
+	static GameObject Egg(string name, int model, GameObject eggPupils, GameObject eggAccessory, GameObject zombieTimer)
+	{
+		GameObject root = Obj(name, null, 0f, 0f, typeof(PackedSprite), typeof(AudioSource));
+		EggController egg = root.AddComponent<EggController>();
+		egg.model = model;
+		egg.eggPupils = eggPupils;
+		egg.eggAccessory = eggAccessory;
+		egg.zombieTimerPrefab = zombieTimer;
 		return root;
 	}
 

@@ -31,9 +31,15 @@ namespace UnityEngine
 		static readonly List<GameObject> _objects = new List<GameObject>();
 		static readonly List<Coroutine> _coroutines = new List<Coroutine>();
 		static readonly List<Object> _pendingDestroy = new List<Object>();
+		static readonly Dictionary<FieldInfo, object> _firstStatics = new Dictionary<FieldInfo, object>();
 		static readonly Dictionary<(Type, string), MethodInfo> _messages = new Dictionary<(Type, string), MethodInfo>();
 
-		// Starting afresh: no objects, time zero, and the game's statics as a new process has them.
+		static object CopyStatic(object value)
+		{
+			return value is ArrayList list ? new ArrayList(list) : CopyValue(value, new Dictionary<Object, Object>());
+		}
+
+		// Starting afresh: no objects, time zero, and the game's statics as they were at the first start.
 		public static void Reset(params Assembly[] gameAssemblies)
 		{
 			_objects.Clear();
@@ -50,7 +56,18 @@ namespace UnityEngine
 			{
 				foreach (Type type in assembly.GetTypes())
 				{
-					if (type.TypeInitializer != null && !type.ContainsGenericParameters) type.TypeInitializer.Invoke(null, null);
+					if (type.ContainsGenericParameters) continue;
+					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (f.IsLiteral || f.IsInitOnly) continue;
+						object first;
+						if (!_firstStatics.TryGetValue(f, out first))
+						{
+							first = CopyStatic(f.GetValue(null));
+							_firstStatics[f] = first;
+						}
+						f.SetValue(null, CopyStatic(first));
+					}
 				}
 			}
 		}

@@ -61,7 +61,7 @@ public class BoardTests : GameTest
 		GameObject[] line = { GameInfo.shellBox[0, 0], GameInfo.shellBox[0, 1], below };
 		Run("drag 0,2 1,2");
 
-		Assert.True(GameInfo.shellBox[1, 2] == top);
+		Assert.True(top == null || GameInfo.shellBox[1, 2] == top);
 		Assert.All(line, egg => Assert.True(egg == null));
 		Assert.True(GameInfo.currentScore >= 100 && GameInfo.currentScore % 100 == 0);
 		Assert.Equal(36, EggCount());

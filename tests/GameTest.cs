@@ -9,7 +9,10 @@ public abstract class GameTest : System.IDisposable
 	protected GameTest()
 	{
 		Game.Start(prefs);
+		Random.InitState(seed);
 	}
+
+	static readonly int seed = int.Parse(System.Environment.GetEnvironmentVariable("CHICKCLINIC_SEED") ?? "1");
 
 	// No script may have failed in the test's frames.
 	public void Dispose()

@@ -11,14 +11,14 @@ public class PackedSprite : MonoBehaviour
 {
 	public const float placeholderAnimLength = 0.5f;
 	[SerializeField] int _curAnimIndex;
-	float _animEnd;
+	double _animEnd;
 
 	public int CurAnimIndex { get { return _curAnimIndex; } }
 
 	public void PlayAnim(int index)
 	{
 		_curAnimIndex = index;
-		_animEnd = Time.time + placeholderAnimLength;
+		_animEnd = EngineHost.time + placeholderAnimLength;
 	}
 
 	public UVAnimation GetCurAnim()
@@ -28,7 +28,7 @@ public class PackedSprite : MonoBehaviour
 		return anim;
 	}
 
-	public bool IsAnimating() { return Time.time < _animEnd; }
+	public bool IsAnimating() { return EngineHost.time < _animEnd; }
 }
 
 public class SpriteText : MonoBehaviour

@@ -1,13 +1,9 @@
 // Stand-in for Prime31's Game Center binding (Apple's sign-in and leaderboard service), which is not rebuilt:
 // the members that the scripts call, doing nothing. This build switches Game Center off itself
 // (GameCenterController sets GameInfo.gameCenter to false), so none of them is reached.
-public enum GameCenterLeaderboardTimeScope { Today, Week, AllTime }
+public enum GameCenterLeaderboardTimeScope { AllTime }
 
-public class GameCenterLeaderboard
-{
-	public string leaderboardId;
-	public string title;
-}
+public class GameCenterLeaderboard { }
 
 public class GameCenterScore
 {

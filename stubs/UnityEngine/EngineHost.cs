@@ -23,7 +23,6 @@ namespace UnityEngine
 		public static readonly List<Exception> errors = new List<Exception>();
 
 		internal static Vector3 mousePosition;
-		internal static bool mouseHeld;
 		internal static bool mouseDownThisFrame;
 		internal static bool mouseUpThisFrame;
 		internal static bool backThisFrame;
@@ -51,7 +50,7 @@ namespace UnityEngine
 			frameCount = 0;
 			loaded = false;
 			quit = false;
-			mouseHeld = mouseDownThisFrame = mouseUpThisFrame = backThisFrame = false;
+			mouseDownThisFrame = mouseUpThisFrame = backThisFrame = false;
 			foreach (Assembly assembly in gameAssemblies)
 			{
 				foreach (Type type in assembly.GetTypes())
@@ -95,7 +94,6 @@ namespace UnityEngine
 		public static void Press(Vector3 position)
 		{
 			mousePosition = position;
-			mouseHeld = true;
 			mouseDownThisFrame = true;
 		}
 
@@ -103,7 +101,6 @@ namespace UnityEngine
 
 		public static void Release()
 		{
-			mouseHeld = false;
 			mouseUpThisFrame = true;
 		}
 

@@ -45,8 +45,6 @@ namespace UnityEngine
 		internal bool prefab;
 		readonly Transform _transform;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -80,8 +78,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public T GetComponent<T>() where T : Component { return GetComponent(typeof(T)) as T; }
 
 		public Component[] GetComponents(Type type)
 		{

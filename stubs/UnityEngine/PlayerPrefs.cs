@@ -28,12 +28,10 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
-		public static string GetString(string key) { return GetString(key, string.Empty); }
-
-		public static string GetString(string key, string defaultValue)
+		public static string GetString(string key)
 		{
 			string value;
-			return Values.TryGetValue(key, out value) ? value : defaultValue;
+			return Values.TryGetValue(key, out value) ? value : string.Empty;
 		}
 
 		public static void SetString(string key, string value)

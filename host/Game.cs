@@ -41,13 +41,8 @@ public static class Game
 			Tap(point.Value);
 			return null;
 		case "drag":
-			List<Vector3> points = new List<Vector3>();
-			foreach (string p in arg.Split(' ', StringSplitOptions.RemoveEmptyEntries))
-			{
-				string[] rc = p.Split(',');
-				points.Add(Cell(rc[0], rc[1]).Value);
-			}
-			Drag(points);
+			Stroke(Cells(arg));
+			Settle();
 			return null;
 		case "back":
 			EngineHost.Back();
@@ -81,7 +76,8 @@ public static class Game
 		Settle();
 	}
 
-	public static void Drag(List<Vector3> points)
+	// The pointer down on the first point, through the others a frame each, and up; the game is not waited for.
+	public static void Stroke(List<Vector3> points)
 	{
 		EngineHost.Press(points[0]);
 		EngineHost.RunFrames(1);
@@ -92,7 +88,6 @@ public static class Game
 		}
 		EngineHost.Release();
 		EngineHost.RunFrames(1);
-		Settle();
 	}
 
 	// Runs the frames that the command needs: at least a second, then until the game has not been on its way
@@ -125,6 +120,18 @@ public static class Game
 		return new Vector3((GameInfo.input_startX - x) * GameInfo.input_splitX, (y + 0.5f + GameInfo.input_startY) * GameInfo.input_splitY, 0f);
 	}
 
+	// "ROW,COL ROW,COL ..." as screen points.
+	public static List<Vector3> Cells(string cells)
+	{
+		List<Vector3> points = new List<Vector3>();
+		foreach (string p in cells.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] rc = p.Split(',');
+			points.Add(Cell(rc[0], rc[1]).Value);
+		}
+		return points;
+	}
+
 	public static Vector3? Cell(string row, string col)
 	{
 		int r = int.Parse(row);
@@ -143,7 +150,7 @@ public static class Game
 		return ScreenPoint(found.transform.position.x - CameraX, found.transform.position.y);
 	}
 
-	static bool OnScreen(GameObject go)
+	public static bool OnScreen(GameObject go)
 	{
 		return Math.Abs(go.transform.position.x - CameraX) <= reach;
 	}
@@ -173,7 +180,7 @@ public static class Game
 				SpriteText sprite = c as SpriteText;
 				if (sprite != null && OnScreen(go) && sprite.Text.Length > 0)
 				{
-					text.Append("text ").Append(Regex.Replace(sprite.Text, @"\[#[0-9a-fA-F]{6}\]", string.Empty).Replace("\n", " / ")).Append('\n');
+					text.Append("text ").Append(Plain(sprite.Text).Replace("\n", " / ")).Append('\n');
 				}
 				foreach (FieldInfo f in c.GetType().GetFields())
 				{
@@ -188,6 +195,12 @@ public static class Game
 		if (buttons.Count > 0) text.Append("buttons ").Append(string.Join(" ", buttons)).Append('\n');
 		if (GameInfo.shellBox != null && GameObject.Find("EggContainer") != null) text.Append(Board());
 		return text.ToString();
+	}
+
+	// A text without its colour codes.
+	public static string Plain(string text)
+	{
+		return Regex.Replace(text, @"\[#[0-9a-fA-F]{6}\]", string.Empty);
 	}
 
 	// 6 rows of 6: egg model 1-6, G golden, Z zombie, . empty nest.

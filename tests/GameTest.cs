@@ -34,10 +34,7 @@ public abstract class GameTest : System.IDisposable
 		foreach (GameObject go in EngineHost.Objects())
 		{
 			SpriteText text = go.GetComponent(typeof(SpriteText)) as SpriteText;
-			if (go.name == name && text != null && go.activeInHierarchy && System.Math.Abs(go.transform.position.x - Game.CameraX) <= 8.5f)
-			{
-				found = System.Text.RegularExpressions.Regex.Replace(text.Text, @"\[#[0-9a-fA-F]{6}\]", string.Empty);
-			}
+			if (go.name == name && text != null && go.activeInHierarchy && Game.OnScreen(go)) found = Game.Plain(text.Text);
 		}
 		return found;
 	}

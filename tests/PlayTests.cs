@@ -32,19 +32,14 @@ public class PlayTests : GameTest
 		Egg(row, col).model = 6;
 		Egg(row, col + step).model = 6;
 		Egg(row, col + 2 * step).model = 6;
+		string cells = row + "," + col + " " + row + "," + (col + step) + " " + row + "," + (col + 2 * step);
 		if (settle)
 		{
-			Run("drag " + row + "," + col + " " + row + "," + (col + step) + " " + row + "," + (col + 2 * step));
+			Run("drag " + cells);
 			return;
 		}
-		EngineHost.Press(Game.Cell(row.ToString(), col.ToString()).Value);
-		EngineHost.RunFrames(1);
-		EngineHost.Move(Game.Cell(row.ToString(), (col + step).ToString()).Value);
-		EngineHost.RunFrames(1);
-		EngineHost.Move(Game.Cell(row.ToString(), (col + 2 * step).ToString()).Value);
-		EngineHost.RunFrames(1);
-		EngineHost.Release();
-		EngineHost.RunFrames(10);
+		Game.Stroke(Game.Cells(cells));
+		EngineHost.RunFrames(9);
 	}
 
 	static string ZombieTimerText(EggController zombie)
@@ -282,15 +277,8 @@ public class PlayTests : GameTest
 
 		HoldGoldenEggs(1);
 		Layout("66666");
-		EngineHost.Press(Game.Cell("0", "0").Value);
-		for (int col = 1; col < 5; col++)
-		{
-			EngineHost.RunFrames(1);
-			EngineHost.Move(Game.Cell("0", col.ToString()).Value);
-		}
-		EngineHost.RunFrames(1);
-		EngineHost.Release();
-		EngineHost.RunFrames(5);
+		Game.Stroke(Game.Cells("0,0 0,1 0,2 0,3 0,4"));
+		EngineHost.RunFrames(4);
 		Assert.Equal("5 eggs!", TextOf("MsgViewer(Clone)"));
 		Assert.Equal(5, CountOf("EggChicken(Clone)"));
 		Assert.Equal(1, CountOf("GoldenEggIcon(Clone)"));

@@ -166,7 +166,7 @@ public static class Game
 		return found;
 	}
 
-	// The screen as text: the status, the texts and the buttons on screen, and during a game the board.
+	// The screen as text: the status, the texts, the text field and the buttons on screen, and during a game the board.
 	public static string Show()
 	{
 		StringBuilder text = new StringBuilder();
@@ -182,6 +182,8 @@ public static class Game
 				{
 					text.Append("text ").Append(Plain(sprite.Text).Replace("\n", " / ")).Append('\n');
 				}
+				UITextField field = c as UITextField;
+				if (field != null && OnScreen(go)) text.Append("field ").Append(field.Text).Append('\n');
 				foreach (FieldInfo f in c.GetType().GetFields())
 				{
 					if (f.FieldType != typeof(GameInfo.button_info[])) continue;

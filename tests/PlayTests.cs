@@ -207,7 +207,7 @@ public class PlayTests : GameTest
 		Assert.Null(GameObject.Find("EggContainer"));
 
 		Run("tap BtnDrawnUp");
-		Assert.Equal("CONTINUE", TextOf("BtnContinue"));
+		Assert.Equal("[#ffffff]CONTINUE", (GameObject.Find("GameStart(Clone)").GetComponent(typeof(GameStart)) as GameStart).btnContinue.Text);
 		Run("tap BtnContinue");
 		if (GameInfo.gameStatus == GameInfo.GameStatus.help) Run("tap BtnClose");
 		Assert.Equal(time, GameInfo.globalTimer);
@@ -220,7 +220,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void GameOverRanksTheScoreTakesANameAndGoesToGameSelect()
+	public void GameOverRanksTheScoreTakesANameOffersItAtTheNextAndGoesToGameSelect()
 	{
 		EnterHiScore(GameInfo.GameModes.drawnUp, "Old", 5000);
 		NewGame("BtnDrawnUp");
@@ -235,6 +235,12 @@ public class PlayTests : GameTest
 		Assert.Equal("saved", TextOf("BtnSubmit"));
 		GameInfo.gameMode = GameInfo.GameModes.drawnUp;
 		Assert.Equal(new[] { "Old|5000|0", "Kim|600|0" }, EncryptedPlayerPrefs.GetHiScoresData());
+
+		Run("tap BtnPlayAgain");
+		WaitFor(GameInfo.GameStatus.play);
+		ClearTopRow();
+		WaitFor(GameInfo.GameStatus.gameOver);
+		Assert.Contains("\nfield Kim\n", Run("show"));
 
 		Run("tap BtnMainMenu");
 		Assert.Equal(GameInfo.GameStatus.gameSelect, GameInfo.gameStatus);

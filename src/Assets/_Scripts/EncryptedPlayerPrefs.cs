@@ -124,6 +124,7 @@ public static class EncryptedPlayerPrefs
 		List<string> list = new List<string>(GetHiScoresData());
 		list.Insert(GetMyRank() - 1, GameInfo.playerName + "|" + GameInfo.currentScore + "|" + (GameInfo.newGame ? "0" : "1"));
 		SetString(HiScoresKey(), string.Join("\n", list.ToArray()));
+		SetString("myGameData0", GameInfo.playerName);
 	}
 	
 	//현재 점수의 순위, 1위부터

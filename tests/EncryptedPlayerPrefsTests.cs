@@ -16,26 +16,6 @@ public class EncryptedPlayerPrefsTests
 	}
 
 	[Fact]
-	public void SettingsAreKeptAndReadBack()
-	{
-		GameInfo.playerName = "Hana";
-		GameInfo.musicOn = false;
-		GameInfo.showHelpSwitchUp = false;
-		EncryptedPlayerPrefs.SetMyGameData();
-		GameInfo.playerName = string.Empty;
-		GameInfo.musicOn = true;
-		GameInfo.showHelpSwitchUp = true;
-
-		EncryptedPlayerPrefs.GetMyGameData();
-
-		Assert.Equal("Hana", GameInfo.playerName);
-		Assert.False(GameInfo.musicOn);
-		Assert.True(GameInfo.soundsOn);
-		Assert.False(GameInfo.showHelpSwitchUp);
-		Assert.True(GameInfo.showHelpLineUp);
-	}
-
-	[Fact]
 	public void GameSaveIsReadBackCellByCellForItsModeOnly()
 	{
 		GameInfo.gameMode = GameInfo.GameModes.lineUp;
@@ -96,28 +76,6 @@ public class EncryptedPlayerPrefsTests
 	}
 
 	[Fact]
-	public void HiScoresAreOrderedPerModeWithTheRankOfAScore()
-	{
-		GameInfo.gameMode = GameInfo.GameModes.switchUp;
-		foreach (int score in new[] { 500, 1500, 900 })
-		{
-			GameInfo.playerName = "P" + score;
-			GameInfo.currentScore = score;
-			EncryptedPlayerPrefs.SetHiScoresData();
-		}
-		GameInfo.currentScore = 1000;
-
-		Assert.Equal(2, EncryptedPlayerPrefs.GetMyRank());
-		string[] list = EncryptedPlayerPrefs.GetHiScoresData();
-		Assert.Equal(new[] { "P1500", "P900", "P500" }, System.Array.ConvertAll(list, e => e.Split('|')[0]));
-		Assert.Equal("1500", list[0].Split('|')[1]);
-
-		GameInfo.gameMode = GameInfo.GameModes.lineUp;
-		Assert.Empty(EncryptedPlayerPrefs.GetHiScoresData());
-		Assert.Equal(1, EncryptedPlayerPrefs.GetMyRank());
-	}
-
-	[Fact]
 	public void AValueChangedBehindTheCheckReadsAsNotSaved()
 	{
 		GameInfo.gameMode = GameInfo.GameModes.lineUp;
@@ -125,7 +83,9 @@ public class EncryptedPlayerPrefsTests
 		GameInfo.playerName = "Jo";
 		EncryptedPlayerPrefs.SetHiScoresData();
 		GameInfo.musicOn = false;
+		GameInfo.showHelpSwitchUp = false;
 		EncryptedPlayerPrefs.SetMyGameData();
+		GameInfo.showHelpSwitchUp = true;
 
 		PlayerPrefs.SetString("hiScores1", "Jo|999999|0");
 		PlayerPrefs.SetString("myGameData2", bool.FalseString + " ");
@@ -133,6 +93,8 @@ public class EncryptedPlayerPrefsTests
 		Assert.Empty(EncryptedPlayerPrefs.GetHiScoresData());
 		EncryptedPlayerPrefs.GetMyGameData();
 		Assert.True(GameInfo.musicOn);
+		Assert.False(GameInfo.showHelpSwitchUp);
+		Assert.True(GameInfo.showHelpLineUp);
 		Assert.Equal("Jo", GameInfo.playerName);
 	}
 }

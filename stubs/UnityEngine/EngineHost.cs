@@ -45,6 +45,7 @@ namespace UnityEngine
 			_coroutines.Clear();
 			_pendingDestroy.Clear();
 			openedUrls.Clear();
+			PlayerPrefs.Forget();
 			errors.Clear();
 			time = 0;
 			frameCount = 0;

@@ -26,6 +26,9 @@ namespace UnityEngine
 			}
 		}
 
+		// A new start reads the file again, as the program's next run does.
+		internal static void Forget() { _values = null; }
+
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
 		public static string GetString(string key)

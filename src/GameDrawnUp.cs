@@ -261,7 +261,8 @@ public class GameDrawnUp : MonoBehaviour {
         previousEgg = new GameInfo.line_info();
 
         for (int i = 0; i < GameInfo.drawnUpCount; i++) {
-            Destroy(_drawnEggData[i].gameObject); //清掉滑鼠畫圈
+            if (_drawnEggData[i])
+                Destroy(_drawnEggData[i].gameObject); //清掉滑鼠畫圈
             _drawnEggData[i] = null;
         }
 

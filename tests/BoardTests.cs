@@ -42,6 +42,7 @@ public class BoardTests : GameTest
 		Assert.True(first == null);
 		Assert.Equal(36, EggCount());
 		Assert.Equal(3, CountOf("EggShatter1(Clone)"));
+		Assert.Equal(0, GameInfo.drawnUpCount);
 
 		GameObject other = GameInfo.shellBox[0, 3];
 		Run("drag 0,3 0,4 0,5");

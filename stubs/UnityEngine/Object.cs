@@ -54,7 +54,15 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return _transform; } }
-		public GameObject gameObject { get { return this; } }
+		// As in Unity, a destroyed object may no longer be touched.
+		public GameObject gameObject
+		{
+			get
+			{
+				if (destroyed) throw new InvalidOperationException("The GameObject '" + name + "' has been destroyed but is still accessed.");
+				return this;
+			}
+		}
 		public AudioSource audio { get { return GetComponent(typeof(AudioSource)) as AudioSource; } }
 
 		public bool active { get { return activeSelf; } set { activeSelf = value; } }

@@ -91,7 +91,7 @@ public class EggController : MonoBehaviour
 		{
 			if(!GameInfo.pauseTime)
 			{
-				if ((int)status == 0) 
+				if (status == GameInfo.EggStatus.normal) 
 				{
 					timer -= Time.deltaTime;
 					yawnTimer -= Time.deltaTime;
@@ -112,7 +112,7 @@ public class EggController : MonoBehaviour
 					{
 						DoEvent();
 					}
-				}//end if ((int)status == 0)
+				}//end if (status == GameInfo.EggStatus.normal)
 				else if (status == GameInfo.EggStatus.golden) //골든 에그 타이머
 				{	
 					if(0 < itemTimer)
@@ -210,7 +210,7 @@ public class EggController : MonoBehaviour
 	//눈 깜박이는 모션의 경우 이벤트에 따른 모션 전환이 가능하도록 메서드화
 	public void PlayAnim(int id)
 	{
-		if ((int)status == 0) 
+		if (status == GameInfo.EggStatus.normal) 
 		{
 			_face.PlayAnim(id);
 			PupilSwitcher("off");
@@ -218,7 +218,7 @@ public class EggController : MonoBehaviour
 			//그렇지 않을 것이므로 다시 하품할 수 있도록 초기화해준다.
 			//애니메이션 동작 중이 아니면서 졸기 타이머가 지났다면 다시 하품하도록 해준다.
 			yawnTimer = _yawnTimeLength;
-		}//end if ((int)status == 0) 
+		}//end if (status == GameInfo.EggStatus.normal) 
 	}
 	
 	//악세사리의 눈동자 표시

@@ -153,7 +153,7 @@ public class GameLineUp : MonoBehaviour {
 				if(GameInfo.emptyShell.col==col&&GameInfo.emptyShell.row==row)
 				{
 					maxNum=0;
-					preID=(int)-1;
+					preID=-1;
 					_matchEggTemp.Clear ();
 					prevStatus = GameInfo.EggStatus.normal;
 				}else
@@ -230,7 +230,7 @@ public class GameLineUp : MonoBehaviour {
 				if(GameInfo.emptyShell.col==col&&GameInfo.emptyShell.row==row)
 				{
 					maxNum=0;
-					preID=(int)-1;
+					preID=-1;
 					_matchEggTemp.Clear ();
 					prevStatus = GameInfo.EggStatus.normal;
 				}else
@@ -339,7 +339,7 @@ public class GameLineUp : MonoBehaviour {
                 if (GameInfo.emptyShell.col == col && GameInfo.emptyShell.row == row)
                 {
                     maxNum = 0;
-                    preID = (int)0;
+                    preID = 0;
                     _matchEggTemp.Clear();
                 }
                 else
@@ -414,7 +414,7 @@ public class GameLineUp : MonoBehaviour {
                 if (GameInfo.emptyShell.col == col && GameInfo.emptyShell.row == row)
                 {
                     maxNum = 0;
-                    preID = (int)0;
+                    preID = 0;
                     _matchEggTemp.Clear();
                 }
                 else

@@ -493,7 +493,7 @@ public class GameInfo : MonoBehaviour
 	//화폐단위 - 서버기능으로 처리해도 무방
 	public static string GetCurrencyNumber(int num)
 	{
-		string _num = string.Format("{0:n}", (int)num);
+		string _num = string.Format("{0:n}", num);
 		_num = _num.Substring(0, _num.Length - 3);
 		
 		return _num;

@@ -34,10 +34,10 @@ public class MsgViewer2 : MonoBehaviour {
 		currentShell.y = GameInfo.beginShell.y - (GameInfo.shellInfo.height * GameInfo.touchedShell.row);
 		currentShell.x = GameInfo.beginShell.x - (GameInfo.shellInfo.width * GameInfo.touchedShell.col);
 		
-		if(currentShell.x > 000004.2f)
-			currentShell.x =  000004.2f;
-		else if(currentShell.x < -0004.2f)
-			currentShell.x = -0004.2f;
+		if(currentShell.x > 4.2f)
+			currentShell.x =  4.2f;
+		else if(currentShell.x < -4.2f)
+			currentShell.x = -4.2f;
 		
 		currentShell.y += GameInfo.currentMsgViewers * 3;
 		

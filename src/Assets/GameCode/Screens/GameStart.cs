@@ -203,8 +203,7 @@ public class GameStart : MonoBehaviour {
 	public void LoadHiScoresDataGC() {
 		Debug.Log("LoadHiScoresDataGC " + GameInfo.scores.Count);
 		if(GameInfo.scores.Count>0) {
-			string _buf = GameInfo.GetCurrencyNumber(GameInfo.scores[0].value);
-			hiScore.Text   = "[#ffffff]" + _buf;
+			hiScore.Text   = "[#ffffff]" + GameInfo.GetCurrencyNumber(GameInfo.scores[0].value);
 			hiScoreName.Text = "[#ffffff]" + GameInfo.scores[0].alias;
 		}
 	}
@@ -214,8 +213,7 @@ public class GameStart : MonoBehaviour {
 		_list = EncryptedPlayerPrefs.GetHiScoresData();
 		if(_list.Length>0) {
 			string[] _data = _list[0].Split('|');	// 名前,ｽｺｱ,ゲームｺﾝﾃﾆｭｰﾌﾗｸﾞ
-			string _buf = GameInfo.GetCurrencyNumber(int.Parse(_data[1]));
-			hiScore.Text   = "[#ffffff]" + _buf;
+			hiScore.Text   = "[#ffffff]" + GameInfo.GetCurrencyNumber(int.Parse(_data[1]));
 			hiScoreName.Text = "[#ffffff]" + _data[0];
 		}
 	}

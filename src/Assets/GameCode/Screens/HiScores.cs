@@ -134,8 +134,7 @@ public class HiScores : MonoBehaviour {
 				if(i<GameInfo.scores.Count) {				// 1-5位まで
 					_rank  = (i+1).ToString();				// _data[0]
 					_name  = GameInfo.scores[i].alias;		// _data[1]
-					string _buf = GameInfo.GetCurrencyNumber(GameInfo.scores[i].value);
-					_score = _buf;
+					_score = GameInfo.GetCurrencyNumber(GameInfo.scores[i].value);
 				} else {									// 0スコア
 					_rank  = (i+1).ToString();				// 順位
 					_name  = "-";							// _data[1]
@@ -157,8 +156,7 @@ public class HiScores : MonoBehaviour {
 				string[] _data = _list[i].Split('|');		// 名前,ｽｺｱ,ゲームｺﾝﾃﾆｭｰﾌﾗｸﾞ
 				_rank  = (i+1).ToString();					// _data[0]
 				_name  = _data[0];							// _data[1]
-				string _buf = GameInfo.GetCurrencyNumber(int.Parse(_data[1]));	// _data[2]
-				_score = _buf;
+				_score = GameInfo.GetCurrencyNumber(int.Parse(_data[1]));	// _data[2]
 			} else {										// 0スコア
 				_rank  = (i+1).ToString();					// 順位
 				_name  = "-";								// _data[1]

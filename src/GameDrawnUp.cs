@@ -190,12 +190,12 @@ public class GameDrawnUp : MonoBehaviour {
             obj.name = row2.ToString() + "." + col2.ToString(); //name = row . col
             GameInfo.shellBox[row1, col1] = null;
             GameInfo.shellBox[row2, col2] = obj;
-            StartCoroutine(GoToNewPonit(GameInfo.shellBox[row2, col2], top, left));
+            StartCoroutine(GoToNewPoint(GameInfo.shellBox[row2, col2], top, left));
 
         }
     }
 
-    IEnumerator GoToNewPonit(GameObject obj, float y, float x) {
+    IEnumerator GoToNewPoint(GameObject obj, float y, float x) {
         if (obj) {
             int maxCnt = 10;
             float _x = obj.transform.position.x;
@@ -325,7 +325,7 @@ public class GameDrawnUp : MonoBehaviour {
                     if (GameInfo.shellBox[_row, _col] == null) {
                         //如果是第一列直接丟新蛋下去
                         if (_row == 0) {
-                            _gameCommon.InstollEgg(_row, _col);
+                            _gameCommon.InstallEgg(_row, _col);
                             
                         //如果不是第一列往上递迴搜尋
                         } else {

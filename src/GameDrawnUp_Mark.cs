@@ -20,7 +20,7 @@ public class GameDrawnUp_Mark : MonoBehaviour {
     }
 
     public void SetTarget(Transform tf) {
-        lightningBolt.OnEmiiter(tf);
+        lightningBolt.OnEmitter(tf);
     }
 
 }

@@ -6,7 +6,7 @@ public class LightningBolt : MonoBehaviour {
 	[HideInInspector]
 	public Transform target;
 
-	public void OnEmiiter(Transform tf) {
+	public void OnEmitter(Transform tf) {
 		target = tf;
 	}
 }

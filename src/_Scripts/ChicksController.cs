@@ -8,7 +8,7 @@ public class ChicksController : MonoBehaviour
 	private float _z;
 	private float _speed = 0.5f;
 	private float _deadLine = 10.0f;
-	private float _botoomLine = -9.0f;
+	private float _bottomLine = -9.0f;
 	private int _status;
 	private int _toggle;//0 or 1
 	private float _timer;
@@ -61,7 +61,7 @@ public class ChicksController : MonoBehaviour
 				
 				case 1:
 				{
-					if(_tf.position.y < _botoomLine)
+					if(_tf.position.y < _bottomLine)
 					{
 						_status = 2;
 					}
@@ -91,7 +91,7 @@ public class ChicksController : MonoBehaviour
 				
 				case 3:
 				{
-					if(_y < _botoomLine)
+					if(_y < _bottomLine)
 					{
 						_status = 4;
 					}

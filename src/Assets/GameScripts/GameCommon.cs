@@ -187,7 +187,7 @@ public class GameCommon : MonoBehaviour
 		
 		for(int row=0; row<GameInfo.maxShell.row; row++){
 			for(int col=0; col<GameInfo.maxShell.col; col++){
-				InstollNest(row, col);
+				InstallNest(row, col);
 			}
 		}
 		yield return new WaitForSeconds(0.5f);
@@ -197,9 +197,9 @@ public class GameCommon : MonoBehaviour
 				if(GameInfo.emptyShell.col == col && GameInfo.emptyShell.row == row){
 					GameInfo.shellBox[row, col] = null;
 				}else if(GameInfo.newGame){
-					InstollEgg(row, col);
+					InstallEgg(row, col);
 				}else{
-					InstollEgg_Continue(row, col);
+					InstallEgg_Continue(row, col);
 				}
 			}
 		}
@@ -225,7 +225,7 @@ public class GameCommon : MonoBehaviour
 		Destroy(this.gameObject);
 	}
 	
-	public void InstollNest(int row, int col){
+	public void InstallNest(int row, int col){
 		Vector2 currentShell = new Vector2(0, 0);
 		currentShell.y = GameInfo.beginShell.y - GameInfo.shellInfo.height * row;
 		currentShell.x = GameInfo.beginShell.x - GameInfo.shellInfo.width * col;
@@ -235,7 +235,7 @@ public class GameCommon : MonoBehaviour
 		GameInfo.nests[row, col] = go;
 	}
 	
-	public void InstollEgg(int row, int col){
+	public void InstallEgg(int row, int col){
 		Vector2 currentShell = new Vector2(0, 0);
 		currentShell.y = GameInfo.beginShell.y - GameInfo.shellInfo.height * row;
 		currentShell.x = GameInfo.beginShell.x - GameInfo.shellInfo.width * col;
@@ -247,7 +247,7 @@ public class GameCommon : MonoBehaviour
 		GameInfo.shellBox[row, col] = go;
 	}
 	
-	void InstollEgg_Continue(int row, int col){
+	void InstallEgg_Continue(int row, int col){
 		Vector2 currentShell = new Vector2(0, 0);
 		currentShell.y = GameInfo.beginShell.y - GameInfo.shellInfo.height * row;
 		currentShell.x = GameInfo.beginShell.x - GameInfo.shellInfo.width * col;

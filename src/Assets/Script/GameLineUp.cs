@@ -85,10 +85,10 @@ public class GameLineUp : MonoBehaviour {
 			tempobj.name = row2+"."+col2;
 			GameInfo.shellBox[row1,col1] = null;
 			GameInfo.shellBox[row2,col2] = tempobj;
-			StartCoroutine(GoToNewPonit(GameInfo.shellBox[row2,col2],y,x));
+			StartCoroutine(GoToNewPoint(GameInfo.shellBox[row2,col2],y,x));
 		}
 	}
-	IEnumerator GoToNewPonit(GameObject obj, float y,float x)
+	IEnumerator GoToNewPoint(GameObject obj, float y,float x)
 	{
 		if(obj)
 		{	
@@ -525,7 +525,7 @@ public class GameLineUp : MonoBehaviour {
 			row = int.Parse( findEggData[0]);
 			col = int.Parse( findEggData[1]);
 			Destroy(GameInfo.shellBox[row,col].gameObject);
-			_gameCommon.InstollEgg(row,col);	
+			_gameCommon.InstallEgg(row,col);	
 		}
 		CheckBingo();
 	}
@@ -566,7 +566,7 @@ public class GameLineUp : MonoBehaviour {
 						{
 							if(i==0)
 							{
-								_gameCommon.InstollEgg(i,j);
+								_gameCommon.InstallEgg(i,j);
 							}else
 							{
 								int target_row = i-1;

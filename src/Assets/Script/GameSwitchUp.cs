@@ -186,8 +186,8 @@ public class GameSwitchUp : MonoBehaviour {
 			
 			GameInfo.shellBox[ row1, col1 ] = obj2;
 			GameInfo.shellBox[ row2, col2 ] = obj1;
-			StartCoroutine( GoToNewPonit( GameInfo.shellBox[ row1, col1 ], y1, x1 ) );
-			StartCoroutine( GoToNewPonit( GameInfo.shellBox[ row2, col2 ], y2, x2 ) );
+			StartCoroutine( GoToNewPoint( GameInfo.shellBox[ row1, col1 ], y1, x1 ) );
+			StartCoroutine( GoToNewPoint( GameInfo.shellBox[ row2, col2 ], y2, x2 ) );
 		}
 	}
 	
@@ -202,11 +202,11 @@ public class GameSwitchUp : MonoBehaviour {
 			
 			GameInfo.shellBox[ row1, col1 ] = null;
 			GameInfo.shellBox[ row2, col2 ] = obj1;
-			StartCoroutine( GoToNewPonit( GameInfo.shellBox[ row2, col2 ], y, x ) );
+			StartCoroutine( GoToNewPoint( GameInfo.shellBox[ row2, col2 ], y, x ) );
 		}
 	}
 	
-	IEnumerator GoToNewPonit( GameObject obj, float y, float x ) {
+	IEnumerator GoToNewPoint( GameObject obj, float y, float x ) {
 		if ( obj ) {
 			int    maxCnt = GameInfo.eggMovingSpeed;
 			
@@ -505,7 +505,7 @@ public class GameSwitchUp : MonoBehaviour {
 			col  = int.Parse( data[ 1 ] );
 
 			Destroy( GameInfo.shellBox[ row, col ].gameObject );
-			_gameCommon.InstollEgg( row, col );	
+			_gameCommon.InstallEgg( row, col );	
 		}
 		
 		CheckBingo( );
@@ -542,7 +542,7 @@ public class GameSwitchUp : MonoBehaviour {
 				for ( int col2=0; col2<GameInfo.maxShell.col; col2++ ) {
 					if ( GameInfo.shellBox[ row2, col2 ] == null ) {
 						if ( row2 == 0 ) {
-							_gameCommon.InstollEgg( row2, col2 );
+							_gameCommon.InstallEgg( row2, col2 );
 						} else {
 							if ( GameInfo.shellBox[ row2-1, col2 ] != null ) {
 								MoveEggPoint( row2-1, col2, row2, col2 );

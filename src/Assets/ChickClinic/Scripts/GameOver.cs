@@ -60,7 +60,7 @@ public class GameOver : MonoBehaviour {
 		{
 			input.gameObject.SetActiveRecursively(false);
 
-			SubMit_GC();
+			Submit_GC();
 			ChkAchievements();
 		}else
 			StartCoroutine(ShowMyRank());
@@ -180,7 +180,7 @@ public class GameOver : MonoBehaviour {
 		}
 	}
 	
-	IEnumerator SubMit_Local () {
+	IEnumerator Submit_Local () {
 		btnSubmit.Text = "[#000000]saving...";
 		GameInfo.playerName = _playerName = input.Text;
 		
@@ -191,7 +191,7 @@ public class GameOver : MonoBehaviour {
 		btnSubmit.Text = "[#000000]saved";
 	}
 	
-	void SubMit_GC () {
+	void Submit_GC () {
 		btnSubmit.Text = "[#000000]saving...";
 		
 		GameCenterBinding.reportScore(GameInfo.currentScore, GameInfo.GetLeaderboardID());
@@ -219,7 +219,7 @@ public class GameOver : MonoBehaviour {
 			if(!GameInfo.gameCenter && !_submit && btnSubmit.gameObject.active == true)
 			{
 				_submit = true;
-				StartCoroutine(SubMit_Local());
+				StartCoroutine(Submit_Local());
 			}
             _input_touched = string.Empty;
 			break;

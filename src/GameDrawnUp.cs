@@ -68,7 +68,7 @@ public class GameDrawnUp : MonoBehaviour {
             float left = GameInfo.shellBox[row, col].transform.position.x;
             GameObject clone = null;
             EggController egg = null;
-            GameDrawnUp_Mark status = null;
+            GameDrawnUp_Mark mark = null;
             Transform target = null;
 
             if (GameInfo.drawnUpCount == 0) {
@@ -78,17 +78,17 @@ public class GameDrawnUp : MonoBehaviour {
                 clone.name = "Mark_" + GameInfo.drawnUpCount.ToString();
                 clone.transform.position = new Vector3(left, top + 0.25f, 1.5f);
 
-                status = clone.GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
-                status.id = GameInfo.drawnUpCount;
-                status.row = row;
-                status.col = col;
-                status.SetTarget(clone.transform);
+                mark = clone.GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
+                mark.id = GameInfo.drawnUpCount;
+                mark.row = row;
+                mark.col = col;
+                mark.SetTarget(clone.transform);
 
                 _drawnEggData[GameInfo.drawnUpCount - 1] = clone;
 
             } else if (_drawnEggData[GameInfo.drawnUpCount - 1]) {
                 //檢查現有的方格
-                status = _drawnEggData[GameInfo.drawnUpCount - 1].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
+                mark = _drawnEggData[GameInfo.drawnUpCount - 1].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
 
                 bool addBingo = false;
                 int firstModel = 0;
@@ -102,10 +102,10 @@ public class GameDrawnUp : MonoBehaviour {
                 }
 
         for (int i = 0; i < GameInfo.drawnUpCount; i++) {
-                    status = _drawnEggData[i].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
+                    mark = _drawnEggData[i].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
 
-                    if (GameInfo.shellBox[status.row, status.col]) {
-                        egg = GameInfo.shellBox[status.row, status.col].GetComponent(typeof(EggController)) as EggController;
+                    if (GameInfo.shellBox[mark.row, mark.col]) {
+                        egg = GameInfo.shellBox[mark.row, mark.col].GetComponent(typeof(EggController)) as EggController;
 
                         if (egg.status != GameInfo.EggStatus.golden) {
                             lastModel = egg.model;
@@ -118,15 +118,15 @@ public class GameDrawnUp : MonoBehaviour {
                     addBingo = true;
 
                 bool nearingEgg = false;
-                status = _drawnEggData[GameInfo.drawnUpCount - 1].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
+                mark = _drawnEggData[GameInfo.drawnUpCount - 1].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
 
-                if (row - 1 == status.row && col == status.col) {
+                if (row - 1 == mark.row && col == mark.col) {
                     nearingEgg = true;
-                } else if (row + 1 == status.row && col == status.col) {
+                } else if (row + 1 == mark.row && col == mark.col) {
                     nearingEgg = true;
-                } else if (row == status.row && col - 1 == status.col) {
+                } else if (row == mark.row && col - 1 == mark.col) {
                     nearingEgg = true;
-                } else if (row == status.row && col + 1 == status.col) {
+                } else if (row == mark.row && col + 1 == mark.col) {
                     nearingEgg = true;
                 }
 
@@ -136,9 +136,9 @@ public class GameDrawnUp : MonoBehaviour {
 
                     for (int i = 0; i < _drawnEggData.Length; i++) {
                         if (_drawnEggData[i] != null) {
-                            status = _drawnEggData[i].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
+                            mark = _drawnEggData[i].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
 
-                            if (row == status.row && col == status.col) {
+                            if (row == mark.row && col == mark.col) {
                                 GameInfo.drawnUpCount = i + 1;
                                 drawnUpCircle = true;
                                 break;
@@ -166,11 +166,11 @@ public class GameDrawnUp : MonoBehaviour {
                         clone.name = "Mark_" + GameInfo.drawnUpCount.ToString();
                         clone.transform.position = new Vector3(left, top + 0.25f, 1.5f);
 
-                        status = clone.GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
-                        status.id = GameInfo.drawnUpCount;
-                        status.row = row;
-                        status.col = col;
-                        status.SetTarget(target);
+                        mark = clone.GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
+                        mark.id = GameInfo.drawnUpCount;
+                        mark.row = row;
+                        mark.col = col;
+                        mark.SetTarget(target);
 
                         _drawnEggData[GameInfo.drawnUpCount - 1] = clone;
 
@@ -222,22 +222,22 @@ public class GameDrawnUp : MonoBehaviour {
 
     private void CheckBingo() {
         bool bingo = true;
-        GameDrawnUp_Mark status = null;
+        GameDrawnUp_Mark mark = null;
         EggController egg = null;
-        int firstShell = 0;
+        int firstModel = 0;
 
         for (int i = 0; i < GameInfo.drawnUpCount; i++) {
             if (_drawnEggData[i]) {
-                status = _drawnEggData[i].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
+                mark = _drawnEggData[i].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
 
-                if (GameInfo.shellBox[status.row, status.col]) {
-                    egg = GameInfo.shellBox[status.row, status.col].GetComponent(typeof(EggController)) as EggController;
+                if (GameInfo.shellBox[mark.row, mark.col]) {
+                    egg = GameInfo.shellBox[mark.row, mark.col].GetComponent(typeof(EggController)) as EggController;
 
                     if (egg.status != GameInfo.EggStatus.golden) {
-                        if (firstShell == 0) {
-                            firstShell = egg.model;
+                        if (firstModel == 0) {
+                            firstModel = egg.model;
 
-                        } else if (firstShell != egg.model) {
+                        } else if (firstModel != egg.model) {
                             bingo = false;
                             break;
                         }
@@ -272,15 +272,15 @@ public class GameDrawnUp : MonoBehaviour {
     private void InvalidDrawnEggData() {
         GameInfo.gameEngine.AudioPlayer(GameInfo.mainSpeaker, 14);
 
-        GameDrawnUp_Mark status = null;
+        GameDrawnUp_Mark mark = null;
         EggController egg = null;
 
         for (int i = 0; i < GameInfo.drawnUpCount; i++) {
             if (_drawnEggData[i]) {
-                status = _drawnEggData[i].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
+                mark = _drawnEggData[i].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
 
-                if (GameInfo.shellBox[status.row, status.col]) {
-                    egg = GameInfo.shellBox[status.row, status.col].GetComponent(typeof(EggController)) as EggController;
+                if (GameInfo.shellBox[mark.row, mark.col]) {
+                    egg = GameInfo.shellBox[mark.row, mark.col].GetComponent(typeof(EggController)) as EggController;
                     egg.PlayAnim(1);
                 }
             }
@@ -296,14 +296,14 @@ public class GameDrawnUp : MonoBehaviour {
         GameInfo.gameEngine.AudioPlayer(GameInfo.mainSpeaker2, 2);
 
         //===================================================
-        GameDrawnUp_Mark status = null;
+        GameDrawnUp_Mark mark = null;
 
         for (int i = 0; i < GameInfo.drawnUpCount; i++) {
             if (_drawnEggData[i]) {
-                status = _drawnEggData[i].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
+                mark = _drawnEggData[i].GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
 
-                _gameCommon.ShowChicken(status.row, status.col);
-                _gameCommon.RemoveEgg(status.row, status.col);
+                _gameCommon.ShowChicken(mark.row, mark.col);
+                _gameCommon.RemoveEgg(mark.row, mark.col);
 
                 Destroy(_drawnEggData[i].gameObject); //清掉滑鼠畫圈
             }
@@ -378,7 +378,7 @@ public class GameDrawnUp : MonoBehaviour {
         GameInfo.drawnUpCount = 0;
 
         GameObject clone = null;
-        GameDrawnUp_Mark status = null;
+        GameDrawnUp_Mark mark = null;
         float top = 0;
         float left = 0;
 
@@ -396,10 +396,10 @@ public class GameDrawnUp : MonoBehaviour {
                 clone.name = "Mark_" + GameInfo.drawnUpCount.ToString();
                 clone.transform.position = new Vector3(left, top + 0.25f, 1.5f);
 
-                status = clone.GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
-                status.id = GameInfo.drawnUpCount;
-                status.row = _row;
-                status.col = _col;
+                mark = clone.GetComponent(typeof(GameDrawnUp_Mark)) as GameDrawnUp_Mark;
+                mark.id = GameInfo.drawnUpCount;
+                mark.row = _row;
+                mark.col = _col;
 
                 _drawnEggData[GameInfo.drawnUpCount - 1] = clone;
             }

@@ -473,38 +473,38 @@ public class GameLineUp : MonoBehaviour {
     }
     void PutInMatchEggs_Step1()
 	{
-		bool cnt = false;
+		bool foundMatchCoord = false;
 		for(int i=0;i<_matchEggTemp.Count;i++)
 		{
-			cnt= false;
+			foundMatchCoord= false;
 			for(int j = 0 ;j <GameInfo.matchEggData.Count;j++)
 			{
 				if(_matchEggTemp[i].ToString()==GameInfo.matchEggData[j].ToString())
 				{
-					cnt=true;
+					foundMatchCoord=true;
 					break;
 				}
 			}
-			if(cnt == false){
+			if(foundMatchCoord == false){
              GameInfo.matchEggData.Add(_matchEggTemp[i]);
             }
 		}
 	}
 	void PutInMatchEggs()
 	{
-		bool cnt = false;
+		bool foundMatchCoord = false;
 		for(int i=0;i<_matchEggTemp.Count;i++)
 		{
-		    cnt= false;
+		    foundMatchCoord= false;
 			for(int j = 0 ;j <GameInfo.matchEggData.Count;j++)
 			{
 				if(_matchEggTemp[i].ToString()==GameInfo.matchEggData[j].ToString())
 				{
-				  cnt=true;
+				  foundMatchCoord=true;
 				  break;
 				}
 			}
-		    if(cnt == false)
+		    if(foundMatchCoord == false)
             {
                GameInfo.matchEggData.Add (_matchEggTemp[i]);
 

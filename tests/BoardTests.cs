@@ -79,6 +79,26 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
+	public void LineUpCountsNoEmptyNestInALineAfterAGoldenEgg()
+	{
+		NewGame("BtnLineUp");
+		HoldGoldenEggs(1);
+		LayoutWithoutPairs();
+		if (GameInfo.emptyShell.col != 5) Run("tap " + GameInfo.emptyShell.row + " 5");
+		LayoutWithoutPairs();
+		if (GameInfo.emptyShell.row != 5) Run("tap 5 5");
+		LayoutWithoutPairs();
+		Egg(4, 5).status = GameInfo.EggStatus.golden;
+		Egg(4, 5).itemTimer = 10f;
+		Egg(5, 0).model = Egg(5, 1).model;
+
+		Run("tap 5 0");
+		Assert.Equal(0, GameInfo.emptyShell.col);
+		Assert.Equal(0, GameInfo.currentScore);
+		Assert.Equal(35, EggCount());
+	}
+
+	[Fact]
 	public void LineUpSlidesTowardTheEmptyNestClearsALineAndShakesElsewhere()
 	{
 		NewGame("BtnLineUp");

@@ -27,6 +27,18 @@ public class MenuTests : GameTest
 		Assert.Contains("buttons BtnGameSelect", Run("show"));
 	}
 
+	[Theory]
+	[InlineData("BtnGameSelect")]
+	[InlineData("BtnHighScore")]
+	public void BackKeyPressedTwiceLeavesAScreenOnce(string button)
+	{
+		Run("tap " + button);
+		PressBackTwice();
+		Assert.Equal(GameInfo.GameStatus.mainMenu, GameInfo.gameStatus);
+		Assert.Equal(1, CountOf("MainMenu(Clone)"));
+		Assert.Contains("buttons BtnGameSelect", Run("show"));
+	}
+
 	[Fact]
 	public void TheHenFlapsWhenTapped()
 	{
@@ -58,6 +70,14 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void BackKeyWhileTheExitPanelComesDownSendsItBackUp()
+	{
+		PressBackTwice();
+		Assert.Null(GameObject.Find("WantToExit(Clone)"));
+		Assert.False(GameInfo.showExit);
+	}
+
+	[Fact]
 	public void MoreGamesOpensAnAddressAndCloses()
 	{
 		Run("tap BtnMoreGames");
@@ -69,9 +89,30 @@ public class MenuTests : GameTest
 		Assert.Equal(GameInfo.GameStatus.mainMenu, GameInfo.gameStatus);
 		Assert.Null(GameObject.Find("MoreGames(Clone)"));
 
-		Run("tap BtnMoreGames", "back");
+		Run("tap BtnMoreGames");
+		PressBackTwice();
 		Assert.Equal(GameInfo.GameStatus.mainMenu, GameInfo.gameStatus);
 		Assert.Contains("buttons BtnGameSelect", Run("show"));
+		Assert.Equal(1, CountOf("MainMenu(Clone)"));
+	}
+
+	// The back key pressed while the tap on that button is still being handled.
+	static void TapThenBack(string name)
+	{
+		GameObject button = GameObject.Find(name);
+		EngineHost.Press(Game.ScreenPoint(button.transform.position.x - Game.CameraX, button.transform.position.y));
+		EngineHost.RunFrames(1);
+		EngineHost.Release();
+		EngineHost.RunFrames(1);
+		Run("back");
+	}
+
+	// The back key pressed a second time while the first press is still being handled.
+	static void PressBackTwice()
+	{
+		EngineHost.Back();
+		EngineHost.RunFrames(3);
+		Run("back");
 	}
 
 	[Fact]
@@ -86,7 +127,9 @@ public class MenuTests : GameTest
 		Assert.Equal("On", TextOf("BtnMusic"));
 		Assert.True(Speaker("MenuBgmSpeaker").isPlaying);
 
-		Run("tap BtnMusic", "tap BtnMainMenu");
+		TapThenBack("BtnMusic");
+		Assert.Equal("Off", TextOf("BtnMusic"));
+		Run("tap BtnMainMenu");
 		Game.Start(prefs);
 		Assert.False(Speaker("MenuBgmSpeaker").isPlaying);
 		Run("tap BtnOption");
@@ -115,8 +158,9 @@ public class MenuTests : GameTest
 		Assert.Equal("CONTINUE", TextOf("BtnContinue"));
 		Assert.Null(GameObject.Find("EggContainer"));
 
-		Run("back");
+		PressBackTwice();
 		Assert.Equal(GameInfo.GameStatus.gameSelect, GameInfo.gameStatus);
+		Assert.Equal(1, CountOf("GameSelect(Clone)"));
 	}
 
 	[Fact]
@@ -125,6 +169,8 @@ public class MenuTests : GameTest
 		Run("tap BtnGameSelect", "tap BtnSwitchUp", "tap BtnHelp");
 		Assert.Contains("text Switch-Up\ntext Match three eggs", Run("show"));
 		Assert.Null(GameObject.Find("btnShow"));
+		Run("back");
+		Assert.Equal(GameInfo.GameStatus.gameStart, GameInfo.gameStatus);
 
 		Run("tap BtnClose");
 		Assert.Null(GameObject.Find("HelpSwitch-Up(Clone)"));

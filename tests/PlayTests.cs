@@ -98,6 +98,27 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
+	public void NoMoreZombiesComeAtOnceThanTheWaveAllows()
+	{
+		NewGame("BtnDrawnUp");
+		GameInfo.currentWave = 6;
+		GameInfo.clearCount = GameInfo.waveCutline - 1;
+		ClearTopRow();
+		for (int i = 0; i < 100 && GameInfo.pauseTime; i++) Run("wait 0.1");
+		Assert.Equal(7, GameInfo.currentWave);
+		Assert.Equal(6, GameInfo.ZombieEggCount);
+
+		Run("wait 12");
+		int zombies = 0;
+		foreach (GameObject go in GameInfo.shellBox)
+		{
+			if (go != null && (go.GetComponent(typeof(EggController)) as EggController).status == GameInfo.EggStatus.zombie) zombies++;
+		}
+		Assert.Equal(5, zombies);
+		Assert.Equal(5, GameInfo.currentZombieEggs);
+	}
+
+	[Fact]
 	public void ItemsCostTheirPriceAndDoNothingWithoutEnoughGoldenEggs()
 	{
 		NewGame("BtnDrawnUp");

@@ -192,7 +192,7 @@ public class EggController : MonoBehaviour
 				break;
 			
 			case 2://좀비.
-				if(UnityEngine.Random.Range(0, GameInfo.ZombieEggFrequency) == 0 && 0 < GameInfo.ZombieEggCount && GameInfo.currentZombieEggs <= GameInfo.ZombieEggMax)
+				if(UnityEngine.Random.Range(0, GameInfo.ZombieEggFrequency) == 0 && 0 < GameInfo.ZombieEggCount && GameInfo.currentZombieEggs < GameInfo.ZombieEggMax)
 				{
 					ZombieEgg("on");
 				}

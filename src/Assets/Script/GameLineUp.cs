@@ -130,6 +130,7 @@ public class GameLineUp : MonoBehaviour {
 			if(GameInfo.emptyShell.col==0&&GameInfo.emptyShell.row==row)
 			{
 				maxNum=0;
+				prevStatus = GameInfo.EggStatus.normal;
 
 			}else
 			{
@@ -207,6 +208,7 @@ public class GameLineUp : MonoBehaviour {
 			if(GameInfo.emptyShell.col==col&&GameInfo.emptyShell.row==0)
 			{
 				maxNum=0;
+				prevStatus = GameInfo.EggStatus.normal;
 				
 			}else
 			{

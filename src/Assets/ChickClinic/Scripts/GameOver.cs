@@ -268,7 +268,7 @@ public class GameOver : MonoBehaviour {
 		
 			myRankText.Text = GameInfo.playerScore[0].rank.ToString();
 			
-			if(GameInfo.playerScore[0].rank > 100)
+			if(GameInfo.playerScore[0].rank <= 100)
 			{
 				StartCoroutine(ShowMyRankGC());
 			}

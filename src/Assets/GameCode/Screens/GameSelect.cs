@@ -21,7 +21,7 @@ public class GameSelect : MonoBehaviour {
 
 	void Update () {
 		// for Android back key
-		if(Input.GetKeyDown(KeyCode.Escape)) {
+		if(Input.GetKeyDown(KeyCode.Escape)&&(_input_touched==string.Empty)) {
 			_input_touched = buttons[2].obj.name;				// タッチ同様、「到着後にブロック」解除
 			_input_touched_tf = buttons[2].obj.transform;		// 着弾場所を知るための座標
 			StartCoroutine("PlayEvent");

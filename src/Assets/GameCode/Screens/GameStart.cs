@@ -66,7 +66,10 @@ public class GameStart : MonoBehaviour {
 
 	private void Update () {
 		// for Android back key
-		if(Input.GetKeyDown(KeyCode.Escape)) {
+		if(Input.GetKeyDown(KeyCode.Escape)&&
+			(_input_touched==string.Empty)&&
+			(GameInfo.openHelp==false)&&
+			(GameInfo.gameStatus==GameInfo.GameStatus.gameStart) ) {	// ゲームセレクト、ヘルプ中動作しない
 			_input_touched = buttons[2].obj.name;				// タッチ同様、「到着後にブロック」解除
 			_input_touched_tf = buttons[2].obj.transform;		// 着弾場所を知るための座標
 			StartCoroutine("PlayEvent");

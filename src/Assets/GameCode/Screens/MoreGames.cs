@@ -20,7 +20,7 @@ public class MoreGames : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKeyDown(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape) && _input_touched == string.Empty) {
 			_input_touched = "close";
 			this.StartCoroutine(PlayEvent());
 		}

@@ -24,7 +24,7 @@ public class Options : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKeyDown(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape) && _input_touched == string.Empty) {
 			_input_touched = buttons[2].obj.name;
 			_input_touched_tf = buttons[2].obj.transform;
 			this.StartCoroutine(PlayEvent());

@@ -33,7 +33,7 @@ public class WantToExitControl : MonoBehaviour {
 
 	IEnumerator GoDown () {
 		GameInfo.gameEngine.AudioPlayer(GameInfo.mainSpeaker,10);
-		while (true) {
+		while (_status == string.Empty) {
 			_y = _tf.position.y-_speed;
 			if (_y<_min){	
 				_y = _min;
@@ -45,6 +45,7 @@ public class WantToExitControl : MonoBehaviour {
 	}
 	
 	IEnumerator GoUp () {
+		_status = "up";
 		GameInfo.gameEngine.AudioPlayer(GameInfo.mainSpeaker,10);
 		while (true) {
 			_y = _tf.position.y+_speed;

@@ -139,7 +139,7 @@ public static class Game
 		return ScreenPoint(GameInfo.beginShell.x - GameInfo.shellInfo.width * c, GameInfo.beginShell.y - GameInfo.shellInfo.height * r);
 	}
 
-	static Vector3? Named(string name)
+	public static Vector3? Named(string name)
 	{
 		GameObject found = null;
 		foreach (GameObject go in EngineHost.Objects())

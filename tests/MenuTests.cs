@@ -99,8 +99,7 @@ public class MenuTests : GameTest
 	// The back key pressed while the tap on that button is still being handled.
 	static void TapThenBack(string name)
 	{
-		GameObject button = GameObject.Find(name);
-		EngineHost.Press(Game.ScreenPoint(button.transform.position.x - Game.CameraX, button.transform.position.y));
+		EngineHost.Press(Game.Named(name).Value);
 		EngineHost.RunFrames(1);
 		EngineHost.Release();
 		EngineHost.RunFrames(1);

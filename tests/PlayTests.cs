@@ -51,12 +51,14 @@ public class PlayTests : GameTest
 		return null;
 	}
 
-	static void ReachWaveTwo()
+	// Clears the last line of the wave before that one.
+	static void ReachWave(int wave)
 	{
+		GameInfo.currentWave = wave - 1;
 		GameInfo.clearCount = GameInfo.waveCutline - 1;
 		ClearTopRow();
 		for (int i = 0; i < 100 && GameInfo.pauseTime; i++) Run("wait 0.1");
-		Assert.Equal(2, GameInfo.currentWave);
+		Assert.Equal(wave, GameInfo.currentWave);
 	}
 
 	[Fact]
@@ -77,7 +79,7 @@ public class PlayTests : GameTest
 		Assert.Equal(0, CountOf("GoldenEggIcon(Clone)"));
 		Assert.Null(FindEgg(GameInfo.EggStatus.golden, out row, out col));
 
-		ReachWaveTwo();
+		ReachWave(2);
 		EggController zombie = WaitForEgg(GameInfo.EggStatus.zombie, out row, out col);
 		for (int i = 0; i < 200 && zombie.itemTimer > 9f; i++) Run("wait 0.1");
 		Assert.Matches("^\\[#000000\\][0-9]$", ZombieTimerText(zombie));
@@ -101,11 +103,7 @@ public class PlayTests : GameTest
 	public void NoMoreZombiesComeAtOnceThanTheWaveAllows()
 	{
 		NewGame("BtnDrawnUp");
-		GameInfo.currentWave = 6;
-		GameInfo.clearCount = GameInfo.waveCutline - 1;
-		ClearTopRow();
-		for (int i = 0; i < 100 && GameInfo.pauseTime; i++) Run("wait 0.1");
-		Assert.Equal(7, GameInfo.currentWave);
+		ReachWave(7);
 		Assert.Equal(6, GameInfo.ZombieEggCount);
 
 		Run("wait 12");
@@ -147,7 +145,7 @@ public class PlayTests : GameTest
 		Assert.True(GameInfo.globalTimer > GameInfo.waveTimer - 2f);
 		Assert.Equal(12, GameInfo.itemCount);
 
-		ReachWaveTwo();
+		ReachWave(2);
 		int row, col;
 		EggController zombie = WaitForEgg(GameInfo.EggStatus.zombie, out row, out col);
 		Run("tap BtnItem_4");
